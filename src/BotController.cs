@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class BotController : MonoBehaviour
+{
+	public float WaterHeight;
+}

@@ -1,0 +1,6 @@
+public enum BotType
+{
+	Bird,
+	Animal,
+	Fish
+}
