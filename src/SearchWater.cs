@@ -26,6 +26,10 @@ public class SearchWater : MonoBehaviour
     void Update()
     {
         timer += Time.deltaTime;
+        if (waterCooldown >= 0f)
+        {
+            waterCooldown -= Time.deltaTime;
+        }
         // The downward ray is cast only once every 2 seconds, so the button and swimming state can
         // lag by that long.
         if (timer > 2f)
@@ -52,10 +56,6 @@ public class SearchWater : MonoBehaviour
                 else
                 {
                     sc.inWater = false;
-                }
-                if (waterCooldown >= 0f)
-                {
-                    waterCooldown -= Time.deltaTime;
                 }
             }
         }

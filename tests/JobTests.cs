@@ -60,5 +60,9 @@ public class JobTests
 		scene.search.PickWater();
 		Play(2.5f);
 		Assert.True(scene.river.waterLevel < 0.8f);
+		Assert.False(scene.button.activeSelf);
+		// The 5-second cooldown has passed by the next ray.
+		Play(3.5f);
+		Assert.True(scene.button.activeSelf);
 	}
 }
