@@ -1,8 +1,6 @@
-using System.Linq;
 using UnityEngine;
 
-// The scene, built in code: the player on the ground beside the river, the water object, and a spawn point of each
-// bot type, the player inside their distance window.
+// Built in code: the player on the ground beside the river, the water object, a spawn point of each bot type.
 public class Scene
 {
 	public GameObject player, button;
@@ -26,7 +24,7 @@ public class Scene
 		birds = Point("BirdPoint", BotType.Bird, new Vector3(150f, 20f, 0f));
 		animals = Point("AnimalPoint", BotType.Animal, new Vector3(150f, 20f, 20f));
 		// More than 1 unit under the water object: it turns to fish.
-		fishes = Point("FishPoint", BotType.Animal, new Vector3(150f, 0f, 40f));
+		fishes = Point("FishPoint", BotType.Animal, new Vector3(150f, 6.5f, 40f));
 	}
 
 	public void ToRiver() => player.transform.position = new Vector3(30f, 20f, 0f);
@@ -39,12 +37,12 @@ public class Scene
 		return g;
 	}
 
-	static GameObject[] Prefabs(params string[] names) => names.Select(name =>
+	static GameObject Prefab(string name)
 	{
 		var g = new GameObject(name);
 		g.AddComponent<BotController>();
 		return g;
-	}).ToArray();
+	}
 
 	static BotSpawnPoint Point(string name, BotType type, Vector3 position)
 	{
@@ -57,9 +55,9 @@ public class Scene
 		point.p = [60, 40];
 		point.timer = 0.1f;
 		point.randomInstancePercent = 100;
-		point.botBirds = Prefabs("Sparrow", "Crow");
-		point.botAnimals = Prefabs("Deer", "Fox");
-		point.botFishes = Prefabs("Trout", "Pike");
+		point.botBirds = [Prefab("Sparrow"), Prefab("Crow")];
+		point.botAnimals = [Prefab("Deer"), Prefab("Fox")];
+		point.botFishes = [Prefab("Trout"), Prefab("Pike")];
 		return point;
 	}
 }

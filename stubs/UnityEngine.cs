@@ -111,8 +111,8 @@ public class Component : Object
 
 public class Transform : Component
 {
-	internal Transform parent;
-	public Vector3 position { get; set; }
+	public Vector3 position;
+	public Transform parent { get; private set; }
 	public void SetParent(Transform parent) => this.parent = parent;
 }
 
@@ -156,7 +156,7 @@ public static class Physics
 		return hitInfo.collider;
 	}
 
-	// Narrows [near, far] to the stretch of the ray within size / 2 of centre on one axis.
+	// Narrows [near, far] to where the ray is within the box on one axis.
 	static bool Slab(float origin, float dir, float centre, float size, ref float near, ref float far)
 	{
 		if (dir == 0f) return Abs(origin - centre) <= size / 2;
