@@ -69,6 +69,8 @@ public class BotSpawnPoint : MonoBehaviour
 	
 	private void CreateBot(BotType type)
 	{
+        bots.RemoveAll(b => !b);
+        allBots.RemoveAll(b => !b);
         if (allBots.Count < maxBotsInScene && bots.Count < maxBotsInSpawnPoint)
         {
             d = Vector3.Distance(pltr.position, transform.position);
@@ -89,7 +91,7 @@ public class BotSpawnPoint : MonoBehaviour
                     }
                     else
                     {
-                        bots.RemoveAt(i);
+                        bots.RemoveAt(i--);
                     }
                 }
                 // For fish, 90% of attempts set md to 0, which fails the 8-unit check below, so

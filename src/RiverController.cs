@@ -17,7 +17,7 @@ public class RiverController : MonoBehaviour
             waterLevel += 0.005f * Time.deltaTime;
             waterLevel = Mathf.Clamp(waterLevel, 0f, 1f);
             var pos = transform.position;
-            pos.y = waterLevel * (maxHeight - minHeight);
+            pos.y = minHeight + waterLevel * (maxHeight - minHeight);
             transform.position = pos;
         }
     }

@@ -1,4 +1,4 @@
-// A plain stand-in for the Unity engine, which can't be had here: only the members that the game's scripts,
+// A plain stand-in for the Unity engine, which can't be had here: only the members that the scripts,
 // the example and the tests call, and the engine's part, the scene and its frame loop (Engine). It draws nothing.
 using System.Collections;
 using System.Collections.Generic;
@@ -56,10 +56,12 @@ public static class Debug
 
 public class Object
 {
-	public static implicit operator bool(Object obj) => obj is not null;
+	internal bool destroyed;
+	public static implicit operator bool(Object obj) => obj is not null && !obj.destroyed;
 
 	public static void Destroy(Object obj)
 	{
+		obj.destroyed = true;
 		if (obj is Component c) c.gameObject.components.Remove(c);
 	}
 

@@ -58,6 +58,9 @@ public class GameTests
 		Assert.Equal(2, scene.birds.bots.Count);
 		Assert.Equal(8, BotSpawnPoint.allBots.Count);
 		Assert.All(BotSpawnPoint.allBots, b => Assert.Matches("Crow|Fox|Pike", b.name));
+		scene.birds.bots.ForEach(Object.Destroy);
+		Play(1f);
+		Assert.Contains(scene.birds.bots, b => b);
 	}
 
 	[Fact]
@@ -96,7 +99,7 @@ public class GameTests
 		scene.river.minHeight = 0.3f;
 		Play(1f);
 		Assert.Equal(1f, scene.river.waterLevel);
-		Assert.Equal(7f, scene.river.transform.position.y, 0.0001f);
+		Assert.Equal(7.3f, scene.river.transform.position.y, 0.0001f);
 	}
 
 	[Fact]
