@@ -1,5 +1,5 @@
-// A plain stand-in for the Unity engine, which can't be had here: only the members that the scripts,
-// the example and the tests call, and the engine's part, the scene and its frame loop (Engine). It draws nothing.
+// A plain stand-in for the Unity engine: only the members that the scripts, the example and the tests call,
+// and the engine's part, the scene and its frame loop (Engine). It draws nothing.
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
@@ -23,7 +23,6 @@ public struct Vector3(float x, float y, float z)
 	public override string ToString() => $"({x:F2}, {y:F2}, {z:F2})";
 }
 
-// There is no renderer: a rotation is not kept.
 public struct Quaternion
 {
 	public static Quaternion Euler(Vector3 euler) => new();
@@ -90,8 +89,8 @@ public class GameObject : Object
 		Engine.objects.Add(this);
 	}
 
-	public static GameObject Find(string name) => Engine.objects.FirstOrDefault(o => o.activeSelf && o.name == name);
-	public static GameObject FindGameObjectWithTag(string tag) => Engine.objects.FirstOrDefault(o => o.activeSelf && o.tag == tag);
+	public static GameObject Find(string name) => Engine.objects.FirstOrDefault(o => o.name == name);
+	public static GameObject FindGameObjectWithTag(string tag) => Engine.objects.FirstOrDefault(o => o.tag == tag);
 	public T AddComponent<T>() where T : Component, new() => Add(new T());
 	public T GetComponent<T>() => components.OfType<T>().FirstOrDefault();
 	public void SetActive(bool value) => activeSelf = value;
