@@ -2,24 +2,24 @@ using UnityEngine;
 
 public class SearchWater : MonoBehaviour
 {
-    private SwimmingController sc;
-    RiverController rc;
+    private SwimmingController swimming;
+    RiverController river;
     public GameObject collectWaterButton;
     // Use this for initialization
     void Start()
     {
-        sc = GetComponent<SwimmingController>();
-        rc = Object.FindObjectOfType<RiverController>();
+        swimming = GetComponent<SwimmingController>();
+        river = Object.FindObjectOfType<RiverController>();
     }
     float waterCooldown;
     public void PickWater()
     {
         waterCooldown = 5f;
-        if (rc == null)
+        if (river == null)
         {
-            rc = Object.FindObjectOfType<RiverController>();
+            river = Object.FindObjectOfType<RiverController>();
         }
-        rc.PickWater();
+        river.PickWater();
     }
     float timer;
     // Update is called once per frame
@@ -35,27 +35,26 @@ public class SearchWater : MonoBehaviour
         if (timer > 2f)
         {
             timer = 0f;
-            RaycastHit _hit;
-            Ray _ray = new Ray(transform.position, Vector3.down);
-            Debug.DrawRay(_ray.origin, _ray.direction);
-            if (Physics.Raycast(_ray, out _hit, 2000.0f))
+            RaycastHit hit;
+            Ray ray = new Ray(transform.position, Vector3.down);
+            Debug.DrawRay(ray.origin, ray.direction);
+            if (Physics.Raycast(ray, out hit, 2000.0f))
             {
-                string n = _hit.collider.gameObject.name;
                 // Hidden on every hit so it stays off over anything not named River; a missed ray
                 // keeps previous state.
                 collectWaterButton.SetActive(false);
-                if (n == "River")
+                if (hit.collider.gameObject.name == "River")
                 {
                     // Needs over a quarter of the river level.
-                    if (rc.waterLevel > 0.25f && waterCooldown < 0f)
+                    if (river.waterLevel > 0.25f && waterCooldown < 0f)
                     {
                         collectWaterButton.SetActive(true);
                     }
-                    sc.inWater = true;
+                    swimming.inWater = true;
                 }
                 else
                 {
-                    sc.inWater = false;
+                    swimming.inWater = false;
                 }
             }
         }
