@@ -23,10 +23,10 @@ public class BotSpawnPoint : MonoBehaviour
 	[Header("Список ботов текущей точки")]
 	public List<GameObject> bots;
     public static List<GameObject> allBots;
-	private Transform pltr;
-	private Transform wtrtr;
+	private Transform player;
+	private Transform water;
 	private float d;
-	private float md;
+	private float nearest;
 	private float t;
 	private GameObject g;
 	private int rnd;
@@ -37,12 +37,12 @@ public class BotSpawnPoint : MonoBehaviour
 		Destroy(GetComponent<MeshFilter>());
 		if (GameObject.FindGameObjectWithTag("Player") == null)
 			return;
-		pltr = GameObject.FindGameObjectWithTag("Player").transform;
-		wtrtr = GameObject.Find("WaterProDaytime").transform;
+		player = GameObject.FindGameObjectWithTag("Player").transform;
+		water = GameObject.Find("WaterProDaytime").transform;
 		bots = new List<GameObject>();
         allBots = new List<GameObject>();
 		// Points over 1 unit below the water object always spawn fish.
-		if (transform.position.y < wtrtr.position.y - 1f)
+		if (transform.position.y < water.position.y - 1f)
 		{
 			botType = BotType.Fish;
 		}
@@ -52,7 +52,7 @@ public class BotSpawnPoint : MonoBehaviour
 
 	private void Update()
 	{
-		if (!pltr)
+		if (!player)
 			return;
 		t += Time.deltaTime;
 		if (t > timer)
@@ -73,20 +73,20 @@ public class BotSpawnPoint : MonoBehaviour
         allBots.RemoveAll(b => !b);
         if (allBots.Count < maxBotsInScene && bots.Count < maxBotsInSpawnPoint)
         {
-            d = Vector3.Distance(pltr.position, transform.position);
+            d = Vector3.Distance(player.position, transform.position);
             // Only while the player is between the two distances, e.g. 70 and 180 units.
             if (minInstanceDistance < d && d < maxInstanceDistance)
             {
-                md = 99999f;
+                nearest = 99999f;
                 for (int i = 0; i < bots.Count; i++)
                 {
                     if (bots[i] != null)
                     {
                         d = Vector3.Distance(bots[i].transform.position, transform.position);
-                        // md ends as the nearest bot's distance, or 99999 when there is none.
-                        if (0.001f < d && d < md)
+                        // nearest ends as the closest bot's distance, or 99999 when there is none.
+                        if (0.001f < d && d < nearest)
                         {
-                            md = d;
+                            nearest = d;
                         }
                     }
                     else
@@ -94,61 +94,61 @@ public class BotSpawnPoint : MonoBehaviour
                         bots.RemoveAt(i--);
                     }
                 }
-                // For fish, 90% of attempts set md to 0, which fails the 8-unit check below, so
+                // For fish, 90% of attempts set nearest to 0, which fails the 8-unit check below, so
                 // nothing spawns.
                 if (type == BotType.Fish && Random.Range(0, 100) < 90)
                 {
-                    md = 0f;
+                    nearest = 0f;
                 }
-                if (md > 8f)
+                if (nearest > 8f)
                 {
                     int r = Random.Range(0, 100);
-                    int _p = 0;
-                    int _i = 0;
+                    int sum = 0;
+                    int index = 0;
                     // p holds percent weights per prefab: with {60, 40}, r 0..59 picks index 0 and
                     // 60..99 index 1.
-                    for (; _i < p.Length; _i++)
+                    for (; index < p.Length; index++)
                     {
-                        _p += p[_i];
-                        if (r < _p)
+                        sum += p[index];
+                        if (r < sum)
                         {
                             break;
                         }
                     }
                     if (type == BotType.Fish)
                     {
-                        g = Instantiate(botFishes[_i], new Vector3(transform.position.x, Random.Range(transform.position.y + 2f, wtrtr.position.y - 1f), transform.position.z), Quaternion.Euler(new Vector3(0, Random.Range(0, 359), 0)));
+                        g = Instantiate(botFishes[index], new Vector3(transform.position.x, Random.Range(transform.position.y + 2f, water.position.y - 1f), transform.position.z), Quaternion.Euler(new Vector3(0, Random.Range(0, 359), 0)));
                     }
                     else if (type == BotType.Animal)
                     {
-                        g = Instantiate(botAnimals[_i], transform.position + new Vector3(0, 1f, 0), Quaternion.Euler(new Vector3(0, Random.Range(0, 359), 0)));
+                        g = Instantiate(botAnimals[index], transform.position + new Vector3(0, 1f, 0), Quaternion.Euler(new Vector3(0, Random.Range(0, 359), 0)));
                     }
                     else if (type == BotType.Bird)
                     {
-                        g = Instantiate(botBirds[_i], transform.position + new Vector3(0, Random.Range(5f, 10f), 0), Quaternion.Euler(new Vector3(0, Random.Range(0, 359), 0)));
+                        g = Instantiate(botBirds[index], transform.position + new Vector3(0, Random.Range(5f, 10f), 0), Quaternion.Euler(new Vector3(0, Random.Range(0, 359), 0)));
                     }
                     BotController component = g.GetComponent<BotController>();
                     if (component)
                     {
                         // Bots receive a height 2 units below the water object.
-                        component.WaterHeight = wtrtr.position.y - 2f;
+                        component.WaterHeight = water.position.y - 2f;
                     }
                     g.transform.SetParent(transform);
                     bots.Add(g);
                     allBots.Add(g);
-                    foreach (GameObject i in allBots)
+                    foreach (GameObject bot in allBots)
                     {
-                        if (i == null)
+                        if (bot == null)
                         {
-                            allBots.Remove(i);
+                            allBots.Remove(bot);
                             break;
                         }
                     }
-                    foreach (GameObject i in bots)
+                    foreach (GameObject bot in bots)
                     {
-                        if (i == null)
+                        if (bot == null)
                         {
-                            allBots.Remove(i);
+                            allBots.Remove(bot);
                         }
                     }
                 }
